@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays its own AudioSource whenever the player enters its trigger, with no state kept.
+/// </summary>
+public class ButtonPress : MonoBehaviour
+{
+    void Start()
+    {
+        AudioSource buttonAudio = GetComponent<AudioSource>();
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.CompareTag("Player"))
+        {
+            AudioSource buttonAudio = GetComponent<AudioSource>();
+            buttonAudio.Play();
+        }
+    }
+}
