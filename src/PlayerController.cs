@@ -11,6 +11,7 @@ public class PlayerController : MonoBehaviour
     public float GroundDistance = 0.2f;
 
     Vector2 input;
+    bool salto;
     float angle;
     Quaternion targetrotation;
     Transform cam;
@@ -37,6 +38,8 @@ public class PlayerController : MonoBehaviour
     {
         input.x = Input.GetAxisRaw("Horizontal");
         input.y = Input.GetAxisRaw("Vertical");
+        if (Input.GetButtonDown("Jump"))
+            salto = true;
     }
     void CalculateDirection()
     {
@@ -62,13 +65,13 @@ public class PlayerController : MonoBehaviour
     private void FixedUpdate()
     {
 
-        // GetButtonDown is a per-frame flag read in FixedUpdate, so a press can be seen zero or
-        // several times.
-        if (Input.GetButtonDown("Jump") && terreno == true)
+        // The press is kept from Update until this physics step, which uses it once.
+        if (salto && terreno == true)
         {
             rb.velocity = new Vector3(0, 6, 0);
             terreno = false;
         }
+        salto = false;
 
     }
 

@@ -62,12 +62,19 @@ public class GameTests
     [Fact]
     public void JumpWorksOnlyFromTheGround()
     {
-        Type("press Return", "press Jump");
+        Type("press Return", "press Jump", "wait 0.02");
         var body = game.player.GetComponent<Rigidbody>();
+        Assert.Equal(new Vector3(0, 6, 0), body.velocity);
+        // A press in a frame that no physics step follows still jumps at the next step.
+        body.velocity = new Vector3(0, 0, 0);
+        Input.down.Add("Jump");
+        game.player.SendMessage("Update");
+        Input.down.Clear();
+        Type("wait 0.02");
         Assert.Equal(new Vector3(0, 6, 0), body.velocity);
         body.velocity = new Vector3(0, 0, 0);
         game.player.GetComponent<PlayerController>().groundChecker.position = new Vector3(0, 1, 0);
-        Type("wait 0.02", "press Jump");
+        Type("wait 0.02", "press Jump", "wait 0.02");
         Assert.Equal(new Vector3(0, 0, 0), body.velocity);
     }
 
