@@ -6,7 +6,7 @@ public class ButtonPorta : MonoBehaviour
 
     void Start()
     {
-        AudioSource buttonAudio = GetComponent<AudioSource>();
+
     }
 
     private void OnTriggerEnter(Collider other)

@@ -7,7 +7,7 @@ public class ButtonPress : MonoBehaviour
 {
     void Start()
     {
-        AudioSource buttonAudio = GetComponent<AudioSource>();
+
     }
 
     private void OnTriggerEnter(Collider other)
